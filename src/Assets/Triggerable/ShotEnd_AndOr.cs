@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ShotEnd_AndOr : Triggerable {
+
+    public LevelController levelController;
+    public ButtonController buttonController;
+
+    public override void DoTrigger()
+    {
+        base.DoTrigger();
+         
+        if(!buttonController.hasBeenSWitched && levelController.latestCompletion != GameState.LevelStates.Unfinished)
+        {
+            Achievements.Report(Achievements.completeAndOrNoButton);
+        }
+        
+    }
+
+}

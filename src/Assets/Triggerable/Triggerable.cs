@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Triggerable : MonoBehaviour {
+
+
+    public virtual void DoTrigger()
+    {
+
+    }
+}
