@@ -57,7 +57,7 @@ public class LevelButton : MonoBehaviour {
 		
 		if (Input.GetMouseButtonUp(0)) {
 			
-			bool fresh = false;
+			bool fresh = level.index == levels.firstLevelIndex;
 			
 			if (buttonDown) {
 				if ((level.state > GameState.LevelStates.None) || (level.previous.state > GameState.LevelStates.None) || fresh) {

@@ -15,7 +15,7 @@ public class ShotEnd_CrossPortal : Triggerable {
                 return;
         }
 
-        if(levelController.latestCompletion != GameState.LevelStates.Unfinished)
+        if(levelController.latestCompletion != GameState.LevelStates.None)
         {
             Achievements.Report(Achievements.completeCrossPortalNoPortal);
         }

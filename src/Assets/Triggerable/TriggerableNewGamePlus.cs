@@ -2,4 +2,8 @@ using UnityEngine;
 
 public class TriggerableNewGamePlus : Triggerable  {
 
+    public override void DoTrigger()
+    {
+        GameState.SetThreeStarEnabled(true);
+    }
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BallTextureSwapper : MonoBehaviour {
+
+	public Material ballMaterial;
+	public Texture[] textures;
+
+	public void Randmoise () {
+		ballMaterial.mainTexture = textures[Random.Range(0, textures.Length)];
+	}
+}
