@@ -33,7 +33,7 @@ public static class MainScene
 
 	static AnimationCurve Ramp() { return AnimationCurve.Linear(0, 0, 1, 1); }
 
-	static void Build() {
+	public static void Build() {
 		// cameras: the rig that LevelCameraSwitcher moves, the main camera 10 units in front, a UI camera far above the levels
 		GameObject rig = Obj("CameraRig", null, 0, 0);
 		TouchRay touchRay = rig.AddComponent<TouchRay>();

@@ -29,29 +29,33 @@ public static class Program
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
 		string name = string.Join(" ", w.Skip(1).Take(w[0] == "send" ? w.Length - 2 : w.Length));
-		GameObject target = w.Length > 1 ? Find(name) : null;
-		switch (w[0]) {
-			case "down": case "move": case "up":
-				Host.Pointer(w[0], float.Parse(w[1]), float.Parse(w[2]));
-				return;
-			case "frames":
-				Host.Frames(int.Parse(w[1]));
-				return;
-			case "enter": case "exit": case "hit":
-				if (target == null) break;
-				GameObject ball = Levels.currentLevel.ball;
-				ball.transform.position = target.transform.position;
-				string message = w[0] == "hit" ? "OnCollisionEnter2D" : w[0] == "enter" ? "OnTriggerEnter2D" : "OnTriggerExit2D";
-				if (!Host.Contact(message, target, ball)) Console.WriteLine(name + ": no contact, a collider is off");
-				return;
-			case "send":
-				if (target == null || w.Length < 3) break;
-				target.SendMessage(w[w.Length - 1]);
-				return;
-			case "print":
-				Print();
-				return;
-		}
+		try {
+			switch (w[0]) {
+				case "down": case "move": case "up":
+					Host.Pointer(w[0], float.Parse(w[1]), float.Parse(w[2]));
+					return;
+				case "frames":
+					Host.Frames(int.Parse(w[1]));
+					return;
+				case "print":
+					Print();
+					return;
+				case "enter": case "exit": case "hit": case "send":
+					if (w.Length < (w[0] == "send" ? 3 : 2)) break;
+					GameObject target = Find(name);
+					if (target == null) {
+						Console.WriteLine("no object named " + name);
+					} else if (w[0] == "send") {
+						target.SendMessage(w[w.Length - 1]);
+					} else {
+						GameObject ball = Levels.currentLevel.ball;
+						ball.transform.position = target.transform.position;
+						string message = w[0] == "hit" ? "OnCollisionEnter2D" : w[0] == "enter" ? "OnTriggerEnter2D" : "OnTriggerExit2D";
+						if (!Host.Contact(message, target, ball)) Console.WriteLine(name + ": no contact, a collider is off");
+					}
+					return;
+			}
+		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { }
 		Console.WriteLine("not understood: " + line);
 	}
 

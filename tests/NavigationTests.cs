@@ -66,7 +66,8 @@ public class NavigationTests : GameTest
 
 	[Fact]
 	public void LevelSelectLocksNumbersAndGoesToOpenLevels() {
-		GoTo("WarmUp");
+		Run("down 96 96", "up 96 96", "frames 40", "down 264 544", "up 264 544", "frames 60");
+		Assert.Equal("Warm Up", Level.name);
 		Finish("hit LidL");
 		Run("down 96 96", "up 96 96", "frames 40");
 		LevelSelect select = Object.FindObjectOfType<LevelSelect>();

@@ -42,6 +42,16 @@ public class PlayTests : GameTest
 		Assert.Equal(States.Perfect, Level.state);
 		Assert.Equal(2, GameState.progress);
 		Assert.Equal(1, GameState.throwCount);
+
+		var log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		Host.Reset();
+		MainScene.Register();
+		Host.Register("Main", () => { MainScene.Build(); Levels.levels[4].name = "Warm-Up"; });
+		Host.Load("Loading");
+		Host.Frame();
+		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+		Assert.Contains("Duplicate level name found: WarmUp", log.ToString());
 	}
 
 	[Fact]
@@ -67,6 +77,12 @@ public class PlayTests : GameTest
 		Near(start, Level.shotRecorder.shotOrigin);
 		Near(new Vector2(0, 10), Level.shotRecorder.shotVelocity);
 		Near(start + Vector3.forward * 0.1f, Object.FindObjectOfType<Ghost>().ballGhost.position);
+
+		GameState.throwCount = 998;
+		Shoot();
+		Assert.DoesNotContain(Achievements.fired1K, Social.reported);
+		Shoot();
+		Assert.Contains(Achievements.fired1K, Social.reported);
 	}
 
 	[Fact]
@@ -119,6 +135,22 @@ public class PlayTests : GameTest
 		GoTo("WarmUp");
 		Finish();
 		Assert.Equal(3, GameState.progress);
+	}
+
+	[Fact]
+	public void ShotEndReportsTheBestAchievementOfAllLevels() {
+		string[] reported = { Achievements.completeAll, Achievements.perfectAll, Achievements.getAmazingOnAll };
+		foreach (States state in new[] { States.None, States.Complete, States.Perfect, States.ThreeStar }) {
+			Social.reported.Clear();
+			foreach (LevelController level in Levels.levels.Skip(2)) {
+				GameState.SaveLevel(level.sanitizedName, state);
+				level.Reset();
+			}
+			GoTo("CrossPortal");
+			Finish("hit LidL");
+			Assert.Equal(new[] { state == States.Complete, state == States.Perfect, state == States.ThreeStar }, reported.Select(Social.reported.Contains));
+			Assert.Equal(state == States.Perfect, Social.reported.Contains(Achievements.unlockAmazing));
+		}
 	}
 
 	[Fact]

@@ -80,7 +80,11 @@ public class ToolTests : GameTest
 		Run("frames 32");
 		Assert.Equal(0, ghost.GetColor("_Color").a);
 		Assert.Equal(0, Level.goal.rLid.localEulerAngles.z, 3);
-		Assert.Equal(5, Level.goal.particles.GetComponent<ParticleSystem>().particleCount);
+		ParticleSystem particles = Level.goal.particles.GetComponent<ParticleSystem>();
+		Assert.Equal(5, particles.particleCount);
+		Near(new Vector3(1.414f, 1.414f, 0), particles.emitted[0].velocity, 0.01f);
+		Near(new Vector3(0, 2, 0), particles.emitted[2].velocity, 0.01f);
+		Near(new Vector3(-1.414f, 1.414f, 0), particles.emitted[4].velocity, 0.01f);
 	}
 
 	[Fact]
