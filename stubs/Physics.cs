@@ -104,6 +104,5 @@ namespace UnityEngine
 	{
 		public Collision2D(Collider2D collider) { this.collider = collider; }
 		public Collider2D collider { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public Color backgroundColor = Color.black;
 		public RenderTexture targetTexture;
@@ -41,7 +40,7 @@ namespace UnityEngine
 		public int width, height;
 	}
 
-	public enum TextureFormat { RGB24, RGBA32 }
+	public enum TextureFormat { RGB24 }
 
 	public class RenderTexture : Texture
 	{
@@ -56,12 +55,10 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		int _channels;
 		byte[] _pixels;
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) {
 			this.width = width; this.height = height;
-			_channels = format == TextureFormat.RGB24 ? 3 : 4;
-			_pixels = new byte[width * height * _channels];
+			_pixels = new byte[width * height * 3];
 		}
 
 		// Copies from the active render texture (the screen, blank, when there is none).
@@ -70,13 +67,13 @@ namespace UnityEngine
 			if (rt == null) return;
 			for (int y = 0; y < (int)source.height; y++)
 				for (int x = 0; x < (int)source.width; x++)
-					for (int c = 0; c < _channels; c++)
-						_pixels[((destY + y) * width + destX + x) * _channels + c] = rt.pixels[(((int)source.y + y) * rt.width + (int)source.x + x) * 4 + c];
+					for (int c = 0; c < 3; c++)
+						_pixels[((destY + y) * width + destX + x) * 3 + c] = rt.pixels[(((int)source.y + y) * rt.width + (int)source.x + x) * 4 + c];
 		}
 
 		public byte[] EncodeToPNG() {
 			var stream = new MemoryStream();
-			new ImageWriter().WritePng(_pixels, width, height, _channels == 3 ? ColorComponents.RedGreenBlue : ColorComponents.RedGreenBlueAlpha, stream);
+			new ImageWriter().WritePng(_pixels, width, height, ColorComponents.RedGreenBlue, stream);
 			return stream.ToArray();
 		}
 	}
@@ -133,7 +130,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
 	}
 
 	public class MeshRenderer : Behaviour

@@ -40,6 +40,7 @@ public class PlayTests : GameTest
 		Start();
 		Assert.Equal("Warm Up", Level.name);
 		Assert.Equal(States.Perfect, Level.state);
+		Assert.True(Level.goal.perfectAnimation.GetBool("flag up"));
 		Assert.Equal(2, GameState.progress);
 		Assert.Equal(1, GameState.throwCount);
 
