@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,14 @@ public abstract class GameTest : IDisposable
 		Shoot();
 		Run(contacts);
 		Run("enter GoalTrigger", "frames 60");
+	}
+
+	// Saves a state for every playable level and resets the levels so that they read it.
+	protected static void SaveStates(Func<LevelController, GameState.LevelStates> state) {
+		foreach (LevelController level in Levels.levels.Skip(2)) {
+			GameState.SaveLevel(level.sanitizedName, state(level));
+			level.Reset();
+		}
 	}
 
 	public void Dispose() {

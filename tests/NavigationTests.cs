@@ -99,10 +99,7 @@ public class NavigationTests : GameTest
 		Finish();
 		Assert.Equal(new[] { true, false, false }, new[] { ending.Ending_01, ending.Ending_02, ending.Ending_03 }.Select(e => e.activeSelf));
 		foreach (States state in new[] { States.Perfect, States.ThreeStar }) {
-			foreach (LevelController level in Levels.levels.Skip(2)) {
-				GameState.SaveLevel(level.sanitizedName, level.index == 3 ? States.ThreeStar : state);
-				level.Reset();
-			}
+			SaveStates(level => level.index == 3 ? States.ThreeStar : state);
 			ending.DoTrigger();
 			Assert.Equal(state == States.ThreeStar, ending.Ending_03.activeSelf);
 			Assert.Equal(state == States.Perfect, ending.Ending_02.activeSelf);

@@ -143,10 +143,7 @@ public class PlayTests : GameTest
 		string[] reported = { Achievements.completeAll, Achievements.perfectAll, Achievements.getAmazingOnAll };
 		foreach (States state in new[] { States.None, States.Complete, States.Perfect, States.ThreeStar }) {
 			Social.reported.Clear();
-			foreach (LevelController level in Levels.levels.Skip(2)) {
-				GameState.SaveLevel(level.sanitizedName, state);
-				level.Reset();
-			}
+			SaveStates(level => state);
 			GoTo("CrossPortal");
 			Finish("hit LidL");
 			Assert.Equal(new[] { state == States.Complete, state == States.Perfect, state == States.ThreeStar }, reported.Select(Social.reported.Contains));
