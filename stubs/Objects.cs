@@ -62,7 +62,10 @@ namespace UnityEngine
 			GameObject go = obj as GameObject;
 			if (go == null) return;
 			go.transform.parent = null;
-			foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) Host.objects.Remove(t.gameObject);
+			foreach (Transform t in go.GetComponentsInChildren<Transform>(true)) {
+				t.gameObject.destroyed = true;
+				Host.objects.Remove(t.gameObject);
+			}
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
@@ -76,6 +79,7 @@ namespace UnityEngine
 	{
 		internal List<Component> components = new List<Component>();
 		bool _active = true;
+		internal bool destroyed;
 		public string tag = "Untagged";
 		public Transform transform { get { return (Transform)components[0]; } }
 
