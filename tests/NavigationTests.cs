@@ -34,12 +34,14 @@ public class NavigationTests : GameTest
 		Finish();
 		Swipe(300, 30);
 		Assert.Equal("Warm Up", Level.name);
-		Swipe(-640, 64);
+		Swipe(-300, 30);
 		Assert.Equal("Warm Up", Level.name);
 		Swipe(100, 1);
 		Assert.Equal("And Or", Level.name);
-		Swipe(-100, 1);
+		Swipe(-640, 64);
 		Assert.Equal("Warm Up", Level.name);
+		Swipe(-100, 1);
+		Assert.Equal("Demo", Level.name);
 	}
 
 	[Fact]
@@ -141,5 +143,12 @@ public class NavigationTests : GameTest
 		Assert.Equal("Splash", Level.name);
 		Assert.Equal(0, GameState.progress);
 		Assert.Equal(States.None, Levels.levels[2].state);
+		// what is won after a wipe is saved
+		GoTo("WarmUp");
+		Finish();
+		Levels.ClearSaveData();
+		Finish();
+		Start();
+		Assert.Equal(2, GameState.progress);
 	}
 }

@@ -266,14 +266,20 @@ public class PlayTests : GameTest
 	[Fact]
 	public void ReplayPullsBackAndFiresTheStoredShot() {
 		GoTo("WarmUp");
-		Finish();
+		// from corner to corner of the pad: a pull longer than 2 units
+		Run("down 180 200", "move 540 440", "up 540 440", "frames 5");
+		Ghost ghost = Object.FindObjectOfType<Ghost>();
+		Vector3 lineEnd = ghost.lineEnd.position;
+		Vector2 velocity = Ball.velocity;
 		Run("send Warm Up TakeShot", "frames 30");
-		Near(new Vector3(0, -18.5f, 0), Level.ball.transform.position);
+		Near(new Vector3(-1.4f, -19.4f, 0), Level.ball.transform.position);
 		Assert.True(Ball.isKinematic);
 		Run("frames 31");
 		Assert.False(Ball.isKinematic);
-		Near(new Vector2(0, 10), Ball.velocity);
-		Near(new Vector3(0, -18.5f, 0.1f), Object.FindObjectOfType<Ghost>().ballGhost.position);
+		Near(velocity, Ball.velocity);
+		Assert.Equal(40, Ball.velocity.magnitude, 3);
+		Near(new Vector3(-1.4f, -19.4f, 0.1f), ghost.ballGhost.position);
+		Near(lineEnd, ghost.lineEnd.position);
 		Assert.True(Everyplay.IsRecording());
 	}
 

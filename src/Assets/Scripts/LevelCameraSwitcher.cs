@@ -45,7 +45,7 @@ public class LevelCameraSwitcher : MonoBehaviour {
 				}
 
 				_velocity = _dragDelta / Screen.dpi;
-			} else if (_cameraOffset < -22.5f || _cameraOffset < -0.1f && delta < -0.05f) {
+			} else if (_cameraOffset < -1.5f || _cameraOffset < -0.1f && delta < -0.05f) {
 
 				levelsController.Previous(true);
 				_velocity = delta;

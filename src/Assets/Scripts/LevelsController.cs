@@ -134,6 +134,7 @@ public class LevelsController : MonoBehaviour {
 
 	public void ClearSaveData() {
 		PlayerPrefs.DeleteAll();
+		GameState.Init();
 	}
 
 	void Update () {

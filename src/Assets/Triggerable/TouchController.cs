@@ -52,7 +52,7 @@ public class TouchController : MonoBehaviour {
                     level.shotRecorder.shotOrigin = ballRigidBody.transform.position;
                     level.shotRecorder.shotVelocity = _force;
                     level.shotRecorder.shotAngularVelocity = ballRigidBody.angularVelocity;
-                    level.shotRecorder.endPoint = _endPoint;
+                    level.shotRecorder.endPoint = _startPoint + end;
 
                     _isAnimating = false;
                 
