@@ -201,7 +201,9 @@ public class PlayTests : GameTest
 		Assert.Equal(0.5f, gate.GetProgress(), 3);
 		Assert.Equal(180, gate.transform.localEulerAngles.z, 1);
 		Assert.True(spinner.GetProgress() > 2);
-		Run("down 360 320");
+		Run("send And Or TakeShot", "frames 61");
+		Assert.False(button.switchState || button.hasBeenSWitched || spinner.switchState);
+		Run("hit Button", "frames 10", "down 360 320");
 		Assert.False(button.switchState || button.hasBeenSWitched || spinner.switchState);
 		Assert.Equal(0, gate.GetProgress());
 		Run("up 360 320");
@@ -219,6 +221,26 @@ public class PlayTests : GameTest
 		Run("frames 4");
 		Assert.True(part.switchState);
 		Near(Vector3.zero, part.transform.position);
+	}
+
+	[Fact]
+	public void PartsGoToTheProgressTheyAreGiven() {
+		SteppedSpinner stepper = new GameObject("Stepper").AddComponent<SteppedSpinner>();
+		stepper.stepCurve = AnimationCurve.Linear(0, 0, 1, 1);
+		SwitchableOscilateRotate rocker = new GameObject("Rocker").AddComponent<SwitchableOscilateRotate>();
+		SwitchableOscilateTranslate slider = new GameObject("Slider").AddComponent<SwitchableOscilateTranslate>();
+		rocker.speed = slider.speed = 0.1f;
+		Run("frames 68");
+		// the stepper is in its second step; the others stop away from their start
+		rocker.SetState(false);
+		slider.SetState(false);
+		stepper.SetProgress(0);
+		rocker.SetProgress(0);
+		slider.SetProgress(0);
+		Run("frames 1");
+		Assert.Equal(45, stepper.transform.localEulerAngles.z, 1);
+		Near(Vector3.zero, rocker.transform.localEulerAngles);
+		Near(Vector3.zero, slider.transform.position);
 	}
 
 	[Fact]

@@ -52,6 +52,10 @@ public class ShotRecorder : MonoBehaviour {
     private void FireBall()
     {
         levelController.Reset();
+        foreach (ButtonController button in levelController.buttons)
+        {
+            button.Reset();
+        }
         levelController.goal.OpenDoors(); //Open the closed doors
         levelController.ShotStart();
 

@@ -57,5 +57,6 @@ public class SteppedSpinner : Switchable
         transform.rotation = Quaternion.identity;
         _progress = progress;
         _stepTimer = progress;
+        _startAngles = transform.localEulerAngles;
     }
 }

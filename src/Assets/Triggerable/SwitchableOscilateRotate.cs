@@ -29,6 +29,7 @@ public class SwitchableOscilateRotate : Switchable
     public override void SetProgress(float progress)
     {
         phase = progress;
+        transform.localEulerAngles = startRot + (oscillateAxis * Mathf.Sin(phase));
     }
 
     public override float GetProgress()

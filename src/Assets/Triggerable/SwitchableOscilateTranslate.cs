@@ -29,6 +29,7 @@ public class SwitchableOscilateTranslate : Switchable
     public override void SetProgress(float progress)
     {
         phase = progress;
+        transform.position = startPos + (oscillateVector * Mathf.Sin(phase));
     }
 
     public override float GetProgress()
