@@ -197,14 +197,14 @@ public class PlayTests : GameTest
 		Spinner spinner = Get<Spinner>("Spinner");
 		SwitchableRotate gate = Get<SwitchableRotate>("Gate");
 		Run("hit Button", "frames 10");
-		Assert.True(button.switchState && button.hasBeenSWitched && spinner.switchState);
+		Assert.True(button.switchState && button.hasBeenSwitched && spinner.switchState);
 		Assert.Equal(0.5f, gate.GetProgress(), 3);
 		Assert.Equal(180, gate.transform.localEulerAngles.z, 1);
 		Assert.True(spinner.GetProgress() > 2);
 		Run("send And Or TakeShot", "frames 61");
-		Assert.False(button.switchState || button.hasBeenSWitched || spinner.switchState);
+		Assert.False(button.switchState || button.hasBeenSwitched || spinner.switchState);
 		Run("hit Button", "frames 10", "down 360 320");
-		Assert.False(button.switchState || button.hasBeenSWitched || spinner.switchState);
+		Assert.False(button.switchState || button.hasBeenSwitched || spinner.switchState);
 		Assert.Equal(0, gate.GetProgress());
 		Run("up 360 320");
 	}

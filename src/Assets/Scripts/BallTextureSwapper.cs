@@ -5,7 +5,7 @@ public class BallTextureSwapper : MonoBehaviour {
 	public Material ballMaterial;
 	public Texture[] textures;
 
-	public void Randmoise () {
+	public void Randomise () {
 		ballMaterial.mainTexture = textures[Random.Range(0, textures.Length)];
 	}
 }

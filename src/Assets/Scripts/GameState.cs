@@ -70,7 +70,7 @@ public class GameState {
 		threeStarEnabled = value;
 	}
 
-	public static void IncrememntThrowCount () {
+	public static void IncrementThrowCount () {
 		throwCount ++;
 		PlayerPrefs.SetInt ("throwCount", throwCount);
 		if (throwCount == 1000) {

@@ -5,7 +5,7 @@ public class ButtonController : Switchable
     public Switchable[] switchables;
 
     private bool _hasBeenSwitched = false;
-    public bool hasBeenSWitched
+    public bool hasBeenSwitched
     {
         get { return _hasBeenSwitched; }
     }

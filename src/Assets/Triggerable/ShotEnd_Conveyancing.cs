@@ -9,7 +9,7 @@ public class ShotEnd_Conveyancing : Triggerable {
     {
         base.DoTrigger();
 
-        if(!buttonController.hasBeenSWitched && levelController.latestCompletion != GameState.LevelStates.None)
+        if(!buttonController.hasBeenSwitched && levelController.latestCompletion != GameState.LevelStates.None)
         {
             Achievements.Report(Achievements.completeConveyancingNoButton);
         }

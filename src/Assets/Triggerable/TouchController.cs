@@ -11,7 +11,7 @@ public class TouchController : MonoBehaviour {
     public GoalController goal;
     public AnimationCurve LineStretch;
     public LevelController level;
-    private float _startPointQuantizationVaue = 0.1f;
+    private float _startPointQuantizationValue = 0.1f;
 
     public Transform lineEnd;
 
@@ -46,7 +46,7 @@ public class TouchController : MonoBehaviour {
                     ballRigidBody.velocity = _force;
                     ballRigidBody.angularVelocity = Vector2.Dot(Vector3.right, _force)*-50f;
 
-                    GameState.IncrememntThrowCount();
+                    GameState.IncrementThrowCount();
 
                     //FireBall
                     level.shotRecorder.shotOrigin = ballRigidBody.transform.position;
@@ -81,7 +81,7 @@ public class TouchController : MonoBehaviour {
                         Vector3 mousePos = ray.GetPoint(distance);
                         Vector3 origin = _startPoint;
                         Vector3 dir = mousePos - _startPoint;
-                        Vector3 extrusion = Vector3.back*_startPointQuantizationVaue;
+                        Vector3 extrusion = Vector3.back*_startPointQuantizationValue;
                         ray = new Ray(origin+extrusion, dir+extrusion);
                         if(meshCollider.Raycast(ray, out hit, 1000f))
                         {
@@ -114,10 +114,10 @@ public class TouchController : MonoBehaviour {
 
                 if(Input.GetMouseButtonDown(0))
                 {   
-                    newPoint.x = RoundToNearest(newPoint.x, _startPointQuantizationVaue);
-                    newPoint.y = RoundToNearest(newPoint.y, _startPointQuantizationVaue);
+                    newPoint.x = RoundToNearest(newPoint.x, _startPointQuantizationValue);
+                    newPoint.y = RoundToNearest(newPoint.y, _startPointQuantizationValue);
 
-                    ballTextureSwapper.Randmoise();
+                    ballTextureSwapper.Randomise();
 
 
                     _startPoint = newPoint;
