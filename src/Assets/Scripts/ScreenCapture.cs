@@ -5,7 +5,7 @@ public class ScreenCapture : MonoBehaviour {
 
 	bool _queueInProgress = false;
 	int _queuePosition = 0;
-	int i;
+	int _captureRound;
 
 	ScreenResolution[] _resolutions = new ScreenResolution[] {
 		new ScreenResolution("3.5_inch", 960,640),
@@ -34,13 +34,13 @@ public class ScreenCapture : MonoBehaviour {
 			Camera.main.aspect = (float)_resolutions[_queuePosition].x / (float)_resolutions[_queuePosition].y;
 			_setResolutionPhase = false;
 		} else {
-			Application.CaptureScreenshot("/Users/galvitra/unity_tests/trick_shot/Screenshots/" + _resolutions[_queuePosition].name + "/" + GameState.currentLevel + "_" + _resolutions[_queuePosition].name + "_"+ i +".png");
+			Application.CaptureScreenshot("/Users/galvitra/unity_tests/trick_shot/Screenshots/" + _resolutions[_queuePosition].name + "/" + GameState.currentLevel + "_" + _resolutions[_queuePosition].name + "_"+ _captureRound +".png");
 			_setResolutionPhase = true;
 			_queuePosition++;
 
 			if (_queuePosition == _resolutions.Length) {
 				_queueInProgress = false;
-				i++;
+				_captureRound++;
 				Time.timeScale = 1;
 				Screen.SetResolution(1920, 1080, true);
 			}
