@@ -65,8 +65,6 @@ public class LevelSelect : MonoBehaviour {
 
 		int rowCount = Mathf.CeilToInt(levelCount / numColumns);
 
-		int counter = 0;
-
 		buttonObjects = new GameObject[levelCount];
 		buttonComponents = new LevelButton[levelCount];
 
