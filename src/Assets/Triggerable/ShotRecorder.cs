@@ -52,10 +52,7 @@ public class ShotRecorder : MonoBehaviour {
     private void FireBall()
     {
         levelController.Reset();
-        foreach (ButtonController button in levelController.buttons)
-        {
-            button.Reset();
-        }
+        levelController.touchController.Reset();
         levelController.goal.OpenDoors(); //Open the closed doors
         levelController.ShotStart();
 

@@ -202,7 +202,7 @@ public class TouchController : MonoBehaviour {
     private Vector2 _force;
     private float _progress;
 
-    private void Reset()
+    public void Reset()
     {
         foreach(ButtonController button in level.buttons)
         {
